@@ -5,14 +5,17 @@ using System.Drawing;
 namespace Umashi
 {
     /// <summary>
-    /// Only the row layout direction uses this enum.
+    /// Row layout direction, and the display mode (Horizontal, Vertical) of a race card.
     /// </summary>
     public enum Direction
     {
         Left,
         Right,
         Up,
-        Down
+        Down,
+        Horizontal,
+        Vertical,
+        None
     }
 
     public class ColumnTemplate

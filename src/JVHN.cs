@@ -20,5 +20,18 @@ namespace Umashi
             : base(_form, _raw)
         {
         }
+
+        /// <summary>
+        /// Same order as the HN insert and update parameters: BreedID, Name, Raw.
+        /// </summary>
+        protected override object[] GetQueryParamsInsert()
+        {
+            return new object[] { Key, Data.Bamei, Raw };
+        }
+
+        protected override object[] GetQueryParamsUpdate()
+        {
+            return new object[] { Key, Data.Bamei, Raw };
+        }
     }
 }
