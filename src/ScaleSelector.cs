@@ -26,8 +26,16 @@ namespace Umashi
             FormBorderStyle = FormBorderStyle.None;
             TopLevel = false;
             Visible = true;
-            ClientSize = new Size(160, 24);
+            Size = new Size(160, 24);
             Controls.Add(trackBarScale);
+        }
+
+        /// <summary>
+        /// The menu sizes its host from this; a Form reports no size of its own under Mono.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return Size;
         }
     }
 }

@@ -443,7 +443,6 @@ namespace Umashi
 			g.TextRenderingHint = TextRenderingHint.AntiAlias;
 			using (var format = new StringFormat { LineAlignment = StringAlignment.Center })
 			{
-				if (DisplayMode == Direction.Vertical) format.FormatFlags = StringFormatFlags.DirectionVertical;
 				foreach (var cell in Cells)
 				{
 					var r = Turn(cell.Bounds);
@@ -455,7 +454,16 @@ namespace Umashi
 						if (box.BackColor.A > 0)
 							using (var back = new SolidBrush(box.BackColor)) g.FillRectangle(back, br);
 						format.Alignment = box.Alignment;
+						var turned = g.Transform;
+						if (DisplayMode == Direction.Vertical)
+						{
+							// Vertical text: the box's own text line, turned a quarter clockwise.
+							g.TranslateTransform(br.Right, br.Top);
+							g.RotateTransform(90);
+							br = new RectangleF(PointF.Empty, box.Bounds.Size);
+						}
 						using (var fore = new SolidBrush(box.ForeColor)) g.DrawString(box.Text, GetFont(box), fore, br, format);
+						g.Transform = turned;
 					}
 					g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
 				}
