@@ -440,7 +440,7 @@ namespace Umashi
 			var m = matrix.Clone();
 			m.Scale(DrawScale, DrawScale);
 			g.Transform = m;
-			g.TextRenderingHint = TextRenderingHint.AntiAlias;
+			g.SmoothingMode = SmoothingMode.AntiAlias;
 			using (var format = new StringFormat { LineAlignment = StringAlignment.Center })
 			{
 				foreach (var cell in Cells)
@@ -462,7 +462,15 @@ namespace Umashi
 							g.RotateTransform(90);
 							br = new RectangleF(PointF.Empty, box.Bounds.Size);
 						}
-						using (var fore = new SolidBrush(box.ForeColor)) g.DrawString(box.Text, GetFont(box), fore, br, format);
+						// Text as a path, in card units (points at 96 dpi), so that it follows the matrix on
+						// every device.
+						var font = GetFont(box);
+						using (var path = new GraphicsPath())
+						using (var fore = new SolidBrush(box.ForeColor))
+						{
+							path.AddString(box.Text, font.FontFamily, (int)font.Style, box.FontSize * 96 / 72, br, format);
+							g.FillPath(fore, path);
+						}
 						g.Transform = turned;
 					}
 					g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
