@@ -87,31 +87,30 @@ namespace Umashi
 			return jvdb;
 		}
 
-		public JVRA LoadRace(string id)
+		/// <summary>
+		/// Loads a record, adding the time it takes to the DB read time.
+		/// </summary>
+		T ReadDB<T>(T record, Action<T> load)
 		{
 			swDBRead.Start();
-			var ra = new JVRA(this);
-			ra.Load(id);
+			load(record);
 			swDBRead.Stop();
-			return ra;
+			return record;
+		}
+
+		public JVRA LoadRace(string id)
+		{
+			return ReadDB(new JVRA(this), ra => ra.Load(id));
 		}
 
 		public JVSE LoadHorse(string raceKey, string bloodKey)
 		{
-			swDBRead.Start();
-			var se = new JVSE(this);
-			se.Load(raceKey, bloodKey);
-			swDBRead.Stop();
-			return se;
+			return ReadDB(new JVSE(this), se => se.Load(raceKey, bloodKey));
 		}
 
 		public JVKS LoadJockey(string id)
 		{
-			swDBRead.Start();
-			var ks = new JVKS(this);
-			ks.Load(id);
-			swDBRead.Stop();
-			return ks;
+			return ReadDB(new JVKS(this), ks => ks.Load(id));
 		}
 
 		public void ResetDBReadTime()
@@ -296,8 +295,6 @@ namespace Umashi
 			flowRaces.ResumeLayout();
 		}
 
-		public IEnumerable<RaceSelectorItem> RaceItems { get { return flowRaces.Controls.OfType<RaceSelectorItem>(); } }
-
 		/// <summary>
 		/// Opens the race in a tab, or selects its tab when it is open already.
 		/// </summary>
@@ -318,8 +315,6 @@ namespace Umashi
 			raceTabs.Add(tab);
 			panel.UpdateRace();
 		}
-
-		public RaceTabControl RaceTabs { get { return raceTabs; } }
 
 		IEnumerable<RacePanel> Panels { get { return raceTabs.Tabs.Where(t => t.Page != null).SelectMany(t => t.Page.Controls.OfType<RacePanel>()); } }
 

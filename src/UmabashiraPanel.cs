@@ -59,7 +59,7 @@ namespace Umashi
 
 		static Dictionary<string, ScriptInfo> CompiledScripts = new Dictionary<string, ScriptInfo>();
 		static PrivateFontCollection PrivateFonts;
-		Dictionary<string, Font> FontCache = new Dictionary<string, Font>();
+		Dictionary<string, FontFamily> FontFamilies = new Dictionary<string, FontFamily>();
 		List<ColumnTemplate> Templates;
 		Dictionary<object, string> MethodNames;
 		string PostInit;
@@ -76,7 +76,9 @@ namespace Umashi
 		void LoadTemplate(string file)
 		{
 			var root = XElement.Load(file);
-			var font = new ColumnCellRow { DefaultFontName = root.SafeGetAttributeString("FontName", Font.Name), DefaultFontSize = root.SafeGetAttributeFloat("FontSize", 9), DefaultFontStyle = root.SafeGetAttributeString("FontStyle", "Regular") };
+			var fontName = root.SafeGetAttributeString("FontName", Font.Name);
+			var fontSize = root.SafeGetAttributeFloat("FontSize", 9);
+			var fontStyle = root.SafeGetAttributeString("FontStyle", "Regular");
 			PostInit = root.SafeGetAttributeString("PostInit");
 			MethodNames = new Dictionary<object, string>();
 			Templates = new List<ColumnTemplate>();
@@ -90,9 +92,9 @@ namespace Umashi
 					Lock = IsTrue(c, "Lock"),
 					Volatile = IsTrue(c, "Volatile"),
 					RemoveIf = c.SafeGetAttributeString("RemoveIf"),
-					DefaultFontName = c.SafeGetAttributeString("FontName", font.DefaultFontName),
-					DefaultFontSize = c.SafeGetAttributeFloat("FontSize", font.DefaultFontSize),
-					DefaultFontStyle = c.SafeGetAttributeString("FontStyle", font.DefaultFontStyle),
+					DefaultFontName = c.SafeGetAttributeString("FontName", fontName),
+					DefaultFontSize = c.SafeGetAttributeFloat("FontSize", fontSize),
+					DefaultFontStyle = c.SafeGetAttributeString("FontStyle", fontStyle),
 					RowDirection = Util.GetDirection(c.SafeGetAttributeString("RowDirection")),
 					CellRows = new List<ColumnCellRow>(),
 				};
@@ -418,17 +420,19 @@ namespace Umashi
 			return new RectangleF(LayoutSize.Height - r.Bottom, r.X, r.Height, r.Width);
 		}
 
-		Font GetFont(BoxInfoExtend box)
+		/// <summary>
+		/// A font of Data/Fonts by that name, else the installed one (or the system's fallback).
+		/// </summary>
+		FontFamily GetFontFamily(string name)
 		{
-			Font font;
-			var key = box.FontName + "|" + box.FontSize + "|" + box.FontStyle;
-			if (!FontCache.TryGetValue(key, out font))
+			FontFamily family;
+			if (!FontFamilies.TryGetValue(name, out family))
 			{
-				var family = PrivateFonts.Families.FirstOrDefault(f => f.Name == box.FontName);
-				font = family != null ? new Font(family, box.FontSize, box.FontStyle) : new Font(box.FontName, box.FontSize, box.FontStyle);
-				FontCache[key] = font;
+				family = PrivateFonts.Families.FirstOrDefault(f => f.Name == name);
+				if (family == null) family = new Font(name, 9).FontFamily;
+				FontFamilies[name] = family;
 			}
-			return font;
+			return family;
 		}
 
 		/// <summary>
@@ -464,11 +468,10 @@ namespace Umashi
 						}
 						// Text as a path, in card units (points at 96 dpi), so that it follows the matrix on
 						// every device.
-						var font = GetFont(box);
 						using (var path = new GraphicsPath())
 						using (var fore = new SolidBrush(box.ForeColor))
 						{
-							path.AddString(box.Text, font.FontFamily, (int)font.Style, box.FontSize * 96 / 72, br, format);
+							path.AddString(box.Text, GetFontFamily(box.FontName), (int)box.FontStyle, box.FontSize * 96 / 72, br, format);
 							g.FillPath(fore, path);
 						}
 						g.Transform = turned;

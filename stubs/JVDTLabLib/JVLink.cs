@@ -20,7 +20,10 @@ namespace JVDTLabLib
         byte[] Current;
         int Pos;
 
-        string DataDir { get { return ChosenDir ?? Environment.GetEnvironmentVariable("JVLINK_DATA"); } }
+        /// <summary>
+        /// The chosen folder, else JVLINK_DATA; "" when neither is set, which holds no files.
+        /// </summary>
+        string DataDir { get { return ChosenDir ?? Environment.GetEnvironmentVariable("JVLINK_DATA") ?? ""; } }
 
         public int JVInit(string sid)
         {
@@ -32,7 +35,7 @@ namespace JVDTLabLib
         /// </summary>
         public int JVSetUIProperties()
         {
-            using (var dialog = new FolderBrowserDialog { SelectedPath = DataDir ?? "" })
+            using (var dialog = new FolderBrowserDialog { SelectedPath = DataDir })
             {
                 if (dialog.ShowDialog() == DialogResult.OK) ChosenDir = dialog.SelectedPath;
             }
@@ -45,8 +48,8 @@ namespace JVDTLabLib
             var taken = new List<KeyValuePair<string, string>>();
             for (int i = 0; i + 4 <= dataspec.Length; i += 4)
             {
-                var dir = Path.Combine(DataDir ?? "", dataspec.Substring(i, 4));
-                if (DataDir == null || !Directory.Exists(dir)) continue;
+                var dir = Path.Combine(DataDir, dataspec.Substring(i, 4));
+                if (DataDir == "" || !Directory.Exists(dir)) continue;
                 foreach (var f in Directory.GetFiles(dir, "*.txt"))
                 {
                     var stamp = Path.GetFileName(f);
@@ -65,8 +68,8 @@ namespace JVDTLabLib
 
         public int JVRTOpen(string dataspec, string key)
         {
-            var f = Path.Combine(DataDir ?? "", dataspec, key + ".txt");
-            if (DataDir == null || !File.Exists(f)) return -1;
+            var f = Path.Combine(DataDir, dataspec, key + ".txt");
+            if (DataDir == "" || !File.Exists(f)) return -1;
             Start(new[] { f });
             return 0;
         }

@@ -24,11 +24,16 @@ namespace Umashi.Tests
             return card.Cells.GroupBy(c => c.Bounds.Y).OrderBy(g => g.Key).Select(g => g.SelectMany(c => c.AllBoxesForDrawing).Select(b => b.Text).ToArray()).ToList();
         }
 
+        static RaceTabControl Tabs(MainForm form)
+        {
+            return Jv.Field<RaceTabControl>(form, "raceTabs");
+        }
+
         static RacePanel OpenRace(MainForm form, string key)
         {
             form.Show();
             form.RaceSelected(form.LoadRace(key));
-            return form.RaceTabs.SelectedTab.Page.Controls.OfType<RacePanel>().Single();
+            return Tabs(form).SelectedTab.Page.Controls.OfType<RacePanel>().Single();
         }
 
         [Fact]
@@ -37,21 +42,21 @@ namespace Umashi.Tests
             using (var form = Jv.StoredForm())
             {
                 form.ShowRaces("20261206");
-                var item = form.RaceItems.Single();
+                var item = Jv.Field<FlowLayoutPanel>(form, "flowRaces").Controls.OfType<RaceSelectorItem>().Single();
                 Assert.Equal(new[] { "11R", "オープン", "[G1] 近い杯", "芝1600", "2頭", "1枠 1番 ウマ1" },
                     new Control[] { item.buttonSelect, item.labelRaceClass, item.labelRaceName, item.labelTrackType, item.labelTosu, item.labelWinner }.Select(c => c.Text));
 
                 form.Show();
                 form.RaceSelected(item.Race);
                 form.RaceSelected(item.Race);
-                var tab = form.RaceTabs.Tabs.Single();
+                var tab = Tabs(form).Tabs.Single();
                 Assert.Equal("東京11R", tab.Text);
                 var panel = tab.Page.Controls.OfType<RacePanel>().Single();
                 var race = panel.Race;
                 Assert.True(race.jvhr.HasData);
 
-                form.RaceTabs.Close(tab);
-                Assert.Empty(form.RaceTabs.Tabs);
+                Tabs(form).Close(tab);
+                Assert.Empty(Tabs(form).Tabs);
                 Assert.Null(panel.Race);
                 Assert.False(Jv.Field<JVHR>(race, "InternalJvhr").HasData);
             }
