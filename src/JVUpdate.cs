@@ -672,7 +672,7 @@ namespace Umashi
                     progressBar1.Maximum = TotalDownloadCount;
                     progressBar1.Value = 0;
 
-                    LogNR("{0}: エラー: ダウンロード({1}) ... ", datatype, TotalDownloadCount);
+                    LogNR("{0}: ダウンロード({1}) ... ", datatype, TotalDownloadCount);
                     while (true)
                     {
                         // JVStatus reports how many files are downloaded so far. It is polled
