@@ -25,17 +25,13 @@ namespace Umashi
 		TextBox textBoxLog;
 		ToolStripScaleSelector scaleSelector;
 
-		public MainForm() : this(Program.ChikusekiFileName) { }
-
-		/// <summary>
-		/// A null file name keeps the database in memory.
-		/// </summary>
-		public MainForm(string dbFileName)
+		public MainForm()
 		{
 			InitializeComponent();
 			jvdb = new JVDB();
-			jvdb.Create(dbFileName);
-			jvdb.Open(dbFileName, JVDB.ConnectionUsage.All);
+			jvdb.Create(Program.ChikusekiFileName);
+			jvdb.Open(Program.ChikusekiFileName, JVDB.ConnectionUsage.All);
+			Disposed += (s, e) => jvdb.Close();
 			UpdateRaceDays();
 		}
 

@@ -45,10 +45,6 @@ namespace Umashi
 		public JVRA Race;
 		public Direction DisplayMode = Direction.Horizontal;
 		public Size CanvasSize;
-		/// <summary>
-		/// The template; the first Data/UI/*.xml when not set.
-		/// </summary>
-		public string TemplateFile;
 		public List<CellInstance> Cells = new List<CellInstance>();
 		/// <summary>
 		/// What each cell's scripts get: its Horse, its Race and the horse's index on the card.
@@ -218,7 +214,7 @@ namespace Umashi
 		{
 			foreach (var sw in new[] { swLoadXml, swScriptCompile, swInitScript, swPostInitScript, swCrossScript }) sw.Reset();
 			if (Race == null) return;
-			var file = TemplateFile ?? Directory.GetFiles(Program.UIDir, "*.xml").OrderBy(f => f).FirstOrDefault();
+			var file = Directory.GetFiles(Program.UIDir, "*.xml").OrderBy(f => f).FirstOrDefault();
 			if (file == null)
 			{
 				ParentForm.Log("テンプレートがありません: " + Program.UIDir);
@@ -444,6 +440,7 @@ namespace Umashi
 			var m = matrix.Clone();
 			m.Scale(DrawScale, DrawScale);
 			g.Transform = m;
+			using (var back = new SolidBrush(BackColor)) g.FillRectangle(back, Turn(new RectangleF(PointF.Empty, LayoutSize)));
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			using (var format = new StringFormat { LineAlignment = StringAlignment.Center })
 			{

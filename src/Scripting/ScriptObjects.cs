@@ -82,7 +82,6 @@ namespace Umashi.Scripting
                 case "レース名": return ra.RaceName10;
                 case "距離": return ra.Distance;
                 case "トラックコード": return ra.TrackCode;
-                case "頭数": return ra.HorseCount;
             }
             return base.GetKeyValue(key);
         }

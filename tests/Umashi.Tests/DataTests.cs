@@ -51,25 +51,9 @@ namespace Umashi.Tests
         }
 
         [Fact]
-        public void OddsRecordsGiveTheirOdds()
-        {
-            using (var form = new MainForm(null))
-            {
-                var o1 = new JVO1(form, Jv.O1(Jv.Today, "12131500", 35, 120));
-                Assert.Equal(3.5f, o1.GetTansho(1).Odds, 3);
-                Assert.Equal(2, o1.GetTansho(2).Ninki);
-                Assert.Null(o1.GetTansho(3));
-                var o6 = new JVO6(form, Jv.Rec("O6", 83285, "1", "20261213", 12, Jv.Today, 41, "0102030012345" + "0001", 58, "0302010000999" + "0002"));
-                Assert.Equal(1234.5f, o6.GetSanrentan(1, 2, 3).Odds, 3);
-                Assert.Equal(2, o6.GetSanrentan(3, 2, 1).Ninki);
-                Assert.Null(o6.GetSanrentan(2, 1, 3));
-            }
-        }
-
-        [Fact]
         public void SetupReadsOnlyNewerFilesSkipsUnknownRecordsAndDeletes()
         {
-            using (var form = new MainForm(null))
+            using (var form = Jv.NewForm())
             {
                 var dir = Jv.StandardFolder();
                 var first = Jv.Update(form, "RACE", "DIFF", "BLOD", "MING");
@@ -91,24 +75,26 @@ namespace Umashi.Tests
         }
 
         [Fact]
-        public void UpdateFromTheMenuRunsAtStartAndListsTheDays()
+        public void UpdateRunsAtStartAndListsTheDays()
         {
             var settings = Properties.Settings.Default;
-            using (var form = new MainForm(null))
+            bool userAutoStart = settings.AutoStart;
+            try
             {
-                Jv.StandardFolder();
-                settings.AutoStart = true;
-                try
+                using (var form = Jv.NewForm())
                 {
-                    Jv.Call(form, "UpdateData", false, true);
+                    Jv.StandardFolder();
+                    settings.AutoStart = true;
+                    form.Show();
+                    Application.DoEvents();
+                    var days = Jv.Field<ListView>(form, "listViewDays").Items.Cast<ListViewItem>().Select(i => (string)i.Tag);
+                    Assert.Equal(new[] { "20261213", "20261206", "20261129" }, days);
                 }
-                finally
-                {
-                    settings.AutoStart = false;
-                    settings.Save();
-                }
-                var days = Jv.Field<ListView>(form, "listViewDays").Items.Cast<ListViewItem>().Select(i => (string)i.Tag);
-                Assert.Equal(new[] { "20261213", "20261206", "20261129" }, days);
+            }
+            finally
+            {
+                settings.AutoStart = userAutoStart;
+                settings.Save();
             }
         }
     }

@@ -128,13 +128,23 @@ namespace Umashi.Tests
         {
             var dialog = new JVUpdate { jvdb = form.GetDB(JVDB.ConnectionUsage.All), ParentForm = form, DataSpecs = specs };
             dialog.UpdateRoutine = dialog.DataSetup;
+            dialog.FinishDataSpecUpdated += spec => form.UpdateRaceDays();
             Call(dialog, "buttonUpdate_Click", null, EventArgs.Empty);
             return dialog;
         }
 
+        /// <summary>
+        /// The main window on an empty Data/JVData.db beside the test run.
+        /// </summary>
+        public static MainForm NewForm()
+        {
+            foreach (var f in Directory.GetFiles(Program.DataDir, "JVData.db*")) File.Delete(f);
+            return new MainForm();
+        }
+
         public static MainForm StoredForm()
         {
-            var form = new MainForm(null);
+            var form = NewForm();
             StandardFolder();
             Update(form, "RACE", "DIFF", "MING");
             return form;

@@ -41,14 +41,14 @@ namespace Umashi.Tests
         {
             using (var form = Jv.StoredForm())
             {
-                form.ShowRaces("20261206");
+                form.Show();
+                Jv.Field<ListView>(form, "listViewDays").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == "20261206").Selected = true;
                 var item = Jv.Field<FlowLayoutPanel>(form, "flowRaces").Controls.OfType<RaceSelectorItem>().Single();
                 Assert.Equal(new[] { "11R", "オープン", "[G1] 近い杯", "芝1600", "2頭", "1枠 1番 ウマ1" },
                     new Control[] { item.buttonSelect, item.labelRaceClass, item.labelRaceName, item.labelTrackType, item.labelTosu, item.labelWinner }.Select(c => c.Text));
 
-                form.Show();
-                form.RaceSelected(item.Race);
-                form.RaceSelected(item.Race);
+                item.buttonSelect.PerformClick();
+                item.buttonSelect.PerformClick();
                 var tab = Tabs(form).Tabs.Single();
                 Assert.Equal("東京11R", tab.Text);
                 var panel = tab.Page.Controls.OfType<RacePanel>().Single();
@@ -100,6 +100,8 @@ namespace Umashi.Tests
                     card.DrawUmabashira(g, new Matrix(), card.ClientRectangle, false, HashiraRenderType.Display);
                     var p = Point.Round(new PointF(favourite.Bounds.X + 2, favourite.Bounds.Y + 2));
                     Assert.Equal(Color.Pink.ToArgb(), bitmap.GetPixel(p.X, p.Y).ToArgb());
+                    // Horse 3 ran no earlier race: its last cell holds no box, and the picture is white there.
+                    Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(bitmap.Width - 3, bitmap.Height - 3).ToArgb());
                 }
             }
         }
@@ -110,17 +112,22 @@ namespace Umashi.Tests
             using (var form = Jv.StoredForm())
             {
                 var panel = OpenRace(form, Jv.Today);
-                var dir = Path.Combine(Path.GetTempPath(), "ui" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                foreach (var init in new[] { "Box.Text = ;", "throw new Exception(&quot;boom&quot;);" })
+                // Sorts before the shipped template, so it is the one used.
+                var file = Path.Combine(Program.UIDir, "0test.xml");
+                try
                 {
-                    form.LogClear();
-                    var file = Path.Combine(dir, init.Length + ".xml");
-                    File.WriteAllText(file, "<U><Cell Width='50' Height='20'><Row><Near Init=\"'固定'\"/><Far Init=\"" + init + "\"/></Row></Cell></U>");
-                    panel.Hashira.TemplateFile = file;
-                    panel.UpdateRace();
-                    Assert.All(Rows(panel.Hashira), row => Assert.Equal(new[] { "固定", "" }, row));
-                    Assert.Contains(init.Contains("boom") ? "boom" : ".cs(4)", Log(form));
+                    foreach (var init in new[] { "Box.Text = ;", "throw new Exception(&quot;boom&quot;);" })
+                    {
+                        form.LogClear();
+                        File.WriteAllText(file, "<U><Cell Width='50' Height='20'><Row><Near Init=\"'固定'\"/><Far Init=\"" + init + "\"/></Row></Cell></U>");
+                        panel.UpdateRace();
+                        Assert.All(Rows(panel.Hashira), row => Assert.Equal(new[] { "固定", "" }, row));
+                        Assert.Contains(init.Contains("boom") ? "boom" : ".cs(4)", Log(form));
+                    }
+                }
+                finally
+                {
+                    File.Delete(file);
                 }
             }
         }
