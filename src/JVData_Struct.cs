@@ -33,7 +33,7 @@ namespace Umashi
 
 		public class RECORD_ID
 		{
-			public string RecordSpec, DataKubun, MakeDate;
+			public string DataKubun;
 		}
 
 		public class RACE_ID
@@ -43,7 +43,7 @@ namespace Umashi
 
 		public class TENKO_BABA_INFO
 		{
-			public string TenkoCD, SibaBabaCD, DirtBabaCD;
+			public string SibaBabaCD, DirtBabaCD;
 		}
 
 		public class RACE_INFO
@@ -90,7 +90,7 @@ namespace Umashi
 			public RECORD_ID head;
 			public virtual void SetDataB(byte[] b)
 			{
-				head = new RECORD_ID { RecordSpec = MidB2S(b, 1, 2), DataKubun = MidB2S(b, 3, 1), MakeDate = MidB2S(b, 4, 8) };
+				head = new RECORD_ID { DataKubun = MidB2S(b, 3, 1) };
 			}
 		}
 
@@ -105,10 +105,6 @@ namespace Umashi
 			{
 				base.SetDataB(b);
 				id = new RACE_ID { Year = MidB2S(b, 12, 4), MonthDay = MidB2S(b, 16, 4), JyoCD = MidB2S(b, 20, 2), Kaiji = MidB2S(b, 22, 2), Nichiji = MidB2S(b, 24, 2), RaceNum = HasRaceNum ? MidB2S(b, 26, 2) : null };
-			}
-			protected static TENKO_BABA_INFO ReadTenkoBaba(byte[] b, int p)
-			{
-				return new TENKO_BABA_INFO { TenkoCD = MidB2S(b, p, 1), SibaBabaCD = MidB2S(b, p + 1, 1), DirtBabaCD = MidB2S(b, p + 2, 1) };
 			}
 			protected static ODDS_INFO[] ReadOdds(byte[] b, int p, int count, int size, int kumi, int odds, int ninki, bool range = false, bool umaban = false)
 			{
@@ -156,7 +152,7 @@ namespace Umashi
 				HassoTimeBefore = MidB2S(b, 878, 4);
 				SyussoTosu = MidB2S(b, 884, 2);
 				NyusenTosu = MidB2S(b, 886, 2);
-				TenkoBaba = ReadTenkoBaba(b, 888);
+				TenkoBaba = new TENKO_BABA_INFO { SibaBabaCD = MidB2S(b, 889, 1), DirtBabaCD = MidB2S(b, 890, 1) };
 				LapTime = Repeat(25, 3, o => MidB2S(b, 891 + o, 3));
 				HaronTimeS3 = MidB2S(b, 970, 3);
 				HaronTimeS4 = MidB2S(b, 973, 3);
@@ -274,15 +270,7 @@ namespace Umashi
 
 		public class JV_WE_WEATHER : JV_RACE_RECORD
 		{
-			public string HappyoTime;
-			public TENKO_BABA_INFO TenkoBaba;
 			protected override bool HasRaceNum { get { return false; } }
-			public override void SetDataB(byte[] b)
-			{
-				base.SetDataB(b);
-				HappyoTime = MidB2S(b, 26, 8);
-				TenkoBaba = ReadTenkoBaba(b, 35);
-			}
 		}
 
 		public class JV_TM_INFO : JV_RACE_RECORD

@@ -41,7 +41,7 @@ namespace Umashi
 	{
 		const string ScriptClass = "UmabashiraScript";
 
-		public new MainForm ParentForm;
+		public MainForm ParentForm;
 		public JVRA Race;
 		public Direction DisplayMode = Direction.Horizontal;
 		public Size CanvasSize;
@@ -278,12 +278,10 @@ namespace Umashi
 			{
 				foreach (var box in t.CellRows.SelectMany(AllBoxes).Where(b => b.Cross.Length > 0))
 				{
-					var sw = Stopwatch.StartNew();
 					swCrossScript.Start();
 					var all = box.CrossBoxes.ToArray<BoxInfo>();
 					foreach (var b in box.CrossBoxes) RunScript(MethodNames[box] + "_Cross", b, all);
 					swCrossScript.Stop();
-					box.ElapseCross = sw.ElapsedMilliseconds;
 				}
 			}
 			if (rebuild) Layout(horses.Count);
@@ -317,11 +315,9 @@ namespace Umashi
 				return;
 			}
 			if (box.Template.Init.Length == 0) return;
-			var sw = Stopwatch.StartNew();
 			swInitScript.Start();
 			RunScript(MethodNames[box.Template] + "_Init", box, horse, race);
 			swInitScript.Stop();
-			box.Template.ElapseInit += sw.ElapsedMilliseconds;
 		}
 
 		/// <summary>
