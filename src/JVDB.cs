@@ -287,6 +287,7 @@ namespace Umashi
 				maindb.Close();
 				maindb.Dispose();
 				maindb = null;
+				PreparedCommands = null;
 			}
 			return true;
 		}

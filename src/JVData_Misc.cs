@@ -261,6 +261,8 @@ internal static class JVData_Misc {
     case "24":
     case "25":
     case "26":
+    case "27":
+    case "28":
     case "29":
       return "ダ";
     default:

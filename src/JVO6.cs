@@ -75,8 +75,8 @@ namespace Umashi
             // 馬番
             var key = new Tuple<int, int, int>(Uma1, Uma2, Uma3);
             OddsInfo oi = null;
-            // Odds is null before the first UpdateRaw, so calling this earlier throws.
-            if (Odds.TryGetValue(key, out oi) == false)
+            // Odds is null before the first UpdateRaw; there is nothing to find then.
+            if (Odds == null || Odds.TryGetValue(key, out oi) == false)
             {
                 return null;
             }

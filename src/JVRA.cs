@@ -115,11 +115,11 @@ namespace Umashi
 		/// <returns>成功した場合はTrue</returns>
 		public override bool Load(string TargetKey)
 		{
+			bool retval = false;
 			try
 			{
 				SQLiteCommand cmd;
 				SQLiteDataReader reader;
-				bool retval = false;
 
 				cmd = BuildQuerySelect(TargetKey);
 				reader = cmd.ExecuteReader();
@@ -162,11 +162,11 @@ namespace Umashi
 			catch (Exception e)
 			{
 				if (form != null) form.Log(e.Message);
+				return false;
 			}
 
-			// Always returns true, even when no row matched or an exception was logged; callers
-			// cannot tell from this result whether the race was loaded.
-			return true;
+			// The holders above are made even when no row matched, so a new race can be saved.
+			return retval;
 		}
 
 		protected override object[] GetQueryParamsInsert()
@@ -183,6 +183,7 @@ namespace Umashi
 			if (Raw == null)
 				return false;
 
+			bool saved = true;
 			try
 			{
 				// The existing row is deleted before the insert so that saving the same key twice
@@ -193,12 +194,13 @@ namespace Umashi
 			catch (Exception e)
 			{
 				if (form != null) form.Log(e.Message);
+				saved = false;
 			}
 			// Runs even when the insert failed; reading jvhr here may load it from the database
-			// first when DataKubun is "7".
-			if (jvhr != null) jvhr.Save();
+			// first when DataKubun is "7". Without a Load there are no attached holders to save.
+			if (InternalJvhr != null) jvhr.Save();
 
-			return true;
+			return saved;
 		}
 
 		/// <summary>

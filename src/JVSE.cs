@@ -111,6 +111,7 @@ namespace Umashi {
             catch( Exception e) {
                 if (form != null)
                     form.Log(e.Message);
+                loadedSE = false;
             }
 
             return loadedSE;
@@ -194,7 +195,7 @@ namespace Umashi {
             try
             {
                 // The old row is deleted before the insert, so a save replaces the row. Exceptions
-                // are logged, but true is still returned.
+                // are logged and give false.
                 Delete();
                 SQLiteCommand InsertQuery = BuildQueryInsert();
                 InsertQuery.ExecuteNonQuery();
@@ -203,6 +204,7 @@ namespace Umashi {
             catch ( Exception e ) {
                 if (form != null)
                     form.Log(e.Message);
+                return false;
             }
             return true;
         }

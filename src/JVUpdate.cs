@@ -169,8 +169,8 @@ namespace Umashi
 
             if (UpdateRoutine != null)
             {
-                // Starts true and is cleared by the first abort code. If UpdateRoutine is null,
-                // the previous Done value is kept.
+                // Starts true and is cleared by the first abort code or by a cancel between specs.
+                // If UpdateRoutine is null, the previous Done value is kept.
                 Done = true;
                 string dataspec;
                 int ret;
@@ -179,6 +179,7 @@ namespace Umashi
                 {
                     if (!Busy)
                     {
+                        Done = false;
                         break;
                     }
 

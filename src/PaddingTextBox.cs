@@ -92,7 +92,8 @@ namespace Umashi
         protected override void OnResize(EventArgs e)
         {
             // Reapplied on every resize because the margins are stored as offsets from the client
-            // size; the base resize handling is not called.
+            // size.
+            base.OnResize(e);
             SetPadding(PaddingSize);
         }
     }

@@ -97,9 +97,13 @@ namespace Umashi
 			PrintDialog dialog = new PrintDialog();
 			dialog.Document = doc;
 			dialog.UseEXDialog = true; // Vista以降では必須
-			if (dialog.ShowDialog() == DialogResult.Cancel)
-				return;
-			doc.Print();
+			using (doc)
+			using (dialog)
+			{
+				if (dialog.ShowDialog() == DialogResult.Cancel)
+					return;
+				doc.Print();
+			}
 		}
 
 		public void SavePicture()
@@ -111,6 +115,7 @@ namespace Umashi
 			Graphics g = Graphics.FromImage(BMP);
 			Hashira.DrawUmabashira(g, g.Transform, Hashira.ClientRectangle,
 				false, HashiraRenderType.Display);
+			g.Dispose();
 
 			// 保存ダイアログを出す
 			var ofDialog = new SaveFileDialog();
@@ -128,6 +133,8 @@ namespace Umashi
 			{
 				BMP.Save(ofDialog.FileName, ImageFormat.Png);
 			}
+			ofDialog.Dispose();
+			BMP.Dispose();
 		}
 		#endregion
 

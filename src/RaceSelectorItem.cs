@@ -50,6 +50,8 @@ namespace Umashi
                     race_grade = "[" + race_grade + "] ";
                     this.labelRaceName.Font = new Font(this.labelRaceName.Font, FontStyle.Bold);
                 }
+                else
+                    this.labelRaceName.ResetFont();
                 this.labelRaceName.Text = race_grade + InternalRace.Data.RaceInfo.Ryakusyo10.Trim();
 
                 // トラック・距離
@@ -61,6 +63,8 @@ namespace Umashi
                 {
                     this.labelTrackType.ForeColor = Color.DarkRed;
                 }
+                else
+                    this.labelTrackType.ResetForeColor();
                 this.labelTrackType.Text = InternalRace.TrackName + InternalRace.Distance.ToString();
 
                 // 頭数

@@ -65,7 +65,8 @@ namespace Umashi.Controls
         }
 
         /// <summary>
-        /// Raised for both checking and unchecking, once per toggle that changes.
+        /// Raised for both checking and unchecking, once per toggle that changes. A check beyond
+        /// MaxSelection is taken back at once and raises nothing.
         /// </summary>
         private void Number_CheckedChanged(object sender, EventArgs e)
         {
@@ -73,6 +74,13 @@ namespace Umashi.Controls
             if (!c.Checked)
             {
                 if (SelectionChanged != null) SelectionChanged();
+                return;
+            }
+            if (GetSelectedItems().Count() > MaxSelection)
+            {
+                c.CheckedChanged -= Number_CheckedChanged;
+                c.Checked = false;
+                c.CheckedChanged += Number_CheckedChanged;
                 return;
             }
 

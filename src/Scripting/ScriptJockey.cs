@@ -40,12 +40,12 @@ namespace Umashi.Scripting
             return ojk.jk.Key == this.jk.Key || ojk.jk.Name == this.jk.Name;
         }
         /// <summary>
-        /// Hashes the key parsed as an int; a key that is not an integer hashes to 0, and a null
-        /// record throws here while Equals returns false for it.
+        /// Hashes the name, which equal jockeys share in practice (one record per key); a null
+        /// record hashes to 0.
         /// </summary>
         public override int GetHashCode()
         {
-            return Util.SafeParse(jk.Key);
+            return jk == null ? 0 : jk.Name.GetHashCode();
         }
 
         /// <summary>
@@ -72,12 +72,11 @@ namespace Umashi.Scripting
                     return jk.Data.KisyuCode;
                 case "名前":
                     return this.jk.Name;
-                // The length check is made on Name4 but the cut is taken from Name, so the result
-                // can come from either field depending on Name4's length.
+                // The abbreviation cut to three characters.
                 case "名前3":
                     if (this.jk.Name4.Length > 3)
                     {
-                        return this.jk.Name.Substring(0, 3);
+                        return this.jk.Name4.Substring(0, 3);
                     }
                     return this.jk.Name4;
                 case "名前4":
@@ -273,9 +272,9 @@ namespace Umashi.Scripting
             if (t == null)
                 throw new Exception("クラス：" + ClassName + "が見つかりません。");
 
-            Type tb = t.BaseType;
-            if (tb == null) return false;
-            return tb.Name == BaseClassName;
+            for (Type tb = t.BaseType; tb != null; tb = tb.BaseType)
+                if (tb.Name == BaseClassName) return true;
+            return false;
         }
 
         /// <summary>

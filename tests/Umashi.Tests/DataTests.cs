@@ -75,6 +75,23 @@ namespace Umashi.Tests
         }
 
         [Fact]
+        public void SavesAndLoadsSayWhenNothingWasStored()
+        {
+            using (var form = Jv.NewForm())
+            {
+                Assert.False(new JVRA(form).Load(Jv.Today));
+                var race = new JVRA(form, Jv.RA(Jv.Today, "2", "テスト杯"));
+                Assert.True(race.Save());
+                Assert.True(new JVRA(form).Load(Jv.Today));
+
+                foreach (var table in new[] { "RA", "SE" })
+                    Jv.Scalar(form, $"CREATE TRIGGER full{table} BEFORE INSERT ON {table} BEGIN SELECT RAISE(ABORT, 'disk full'); END");
+                Assert.False(race.Save());
+                Assert.False(new JVSE(form, Jv.SE(Jv.Today, 1, "2")).Save());
+            }
+        }
+
+        [Fact]
         public void UpdateRunsAtStartAndListsTheDays()
         {
             var settings = Properties.Settings.Default;

@@ -52,6 +52,14 @@ namespace Umashi.Tests
                 Assert.Equal(new[] { 2, 9 }, a.GetSelectedItems());
                 Assert.Equal(new[] { 5 }, b.GetSelectedItems());
                 Assert.Equal(3, changed);
+
+                // A click past MaxSelection is taken back.
+                a.SetSelectedItems();
+                a.MaxSelection = 1;
+                Jv.Call(marks[1], "OnClick", EventArgs.Empty);
+                Jv.Call(marks[4], "OnClick", EventArgs.Empty);
+                Assert.Equal(new[] { 2 }, a.GetSelectedItems());
+                Assert.Equal(4, changed);
                 b.Dispose();
             }
         }
