@@ -284,10 +284,7 @@ namespace Umashi
 			// A file database is closed once its tables are built, and Open reopens it later. An
 			// in-memory database stays open, because closing it would throw its contents away.
 			if (JVDBFileName != null) {
-				maindb.Close();
-				maindb.Dispose();
-				maindb = null;
-				PreparedCommands = null;
+				Close();
 			}
 			return true;
 		}
