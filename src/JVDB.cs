@@ -938,7 +938,7 @@ namespace Umashi
 		public SQLiteCommand GetCommand(string key)
 		{
 			if (PreparedCommands.ContainsKey(key)) {
-				return (SQLiteCommand)PreparedCommands[key];
+				return PreparedCommands[key];
 			}
 
 			return null;		// not-found

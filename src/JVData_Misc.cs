@@ -433,8 +433,7 @@ internal static class JVData_Misc {
     }
     string retv = "";
     switch (code[0]) {
-    // retv is never null here, so these '0' branches leave it unchanged.
-    case '0': retv = retv ?? ""; break;
+    case '0': break;
     case 'A': retv += "(混合)"; break;
     case 'B': retv += "(父)"; break;
     case 'C': retv += "(市)"; break;
@@ -451,14 +450,14 @@ internal static class JVData_Misc {
     case 'N': retv += "(国際)"; break;
     }
     switch (code[1]) {
-    case '0': retv = retv ?? ""; break;
+    case '0': break;
     case '1': retv += "牡"; break;
     case '2': retv += "牝"; break;
     case '3': retv += "牡・セ"; break;
     case '4': retv += "牡・牝"; break;
     }
     switch (code[2]) {
-    case '0': retv = retv ?? ""; break;
+    case '0': break;
     case '1': retv += "(指定)"; break;
     case '2': retv += "(若手)"; break;
     case '3': retv += "[指定]"; break;
@@ -550,9 +549,9 @@ internal static class JVData_Misc {
     // Two blanks mean there is no fraction part, and the separator space is left out too.
     if (X != "  ") {
       sb.Append(" ");
-      sb.Append((X.Substring(0, 1)));
+      sb.Append(X.Substring(0, 1));
       sb.Append("/");
-      sb.Append((X.Substring(1, 1)));
+      sb.Append(X.Substring(1, 1));
     }
     return sb.ToString();
   }

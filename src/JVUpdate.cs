@@ -172,8 +172,6 @@ namespace Umashi
                 // Starts true and is cleared by the first abort code or by a cancel between specs.
                 // If UpdateRoutine is null, the previous Done value is kept.
                 Done = true;
-                string dataspec;
-                int ret;
 
                 foreach (string DataSpec in DataSpecs)
                 {
@@ -183,8 +181,7 @@ namespace Umashi
                         break;
                     }
 
-                    dataspec = DataSpec;
-                    ret = UpdateRoutine(dataspec);
+                    int ret = UpdateRoutine(DataSpec);
 
                     // The cancel code -10000 and error codes of -2 or lower land here, so the
                     // specs after this one are not touched.
@@ -196,7 +193,7 @@ namespace Umashi
 
                     if (FinishDataSpecUpdated !=null)
                     {
-                        FinishDataSpecUpdated(dataspec);
+                        FinishDataSpecUpdated(DataSpec);
                     }
                 }
             }
@@ -750,10 +747,10 @@ namespace Umashi
                             return -10000;
                         }
 
-                        byte[] buff = ((Byte[])obuff);
+                        byte[] buff = (Byte[])obuff;
                         // Trims the buffer to the returned length; a return of 555 leaves exactly
                         // 555 bytes, so the dump and the record parsers see no trailing bytes.
-                        Array.Resize<byte>(ref buff, ret);
+                        Array.Resize(ref buff, ret);
 
                         // Unhandled record types skip ahead and advance the bar one step.
                         if (!StoreData(buff))
@@ -918,8 +915,8 @@ namespace Umashi
                         return -10000;
                     }
 
-                    Byte[] buff = ((Byte[])obuff);
-                    Array.Resize<byte>(ref buff, ret);
+                    Byte[] buff = (Byte[])obuff;
+                    Array.Resize(ref buff, ret);
 
                     if (!StoreData(buff))
                     {

@@ -14,7 +14,7 @@ namespace Umashi
         /// </summary>
         public int Value { 
             get { return Form.trackBarScale.Value; }
-            set { var c=Control;  Form.trackBarScale.Value = value; }
+            set { Form.trackBarScale.Value = value; }
         }
 
         // Call the base constructor passing in a ScaleSelector instance.

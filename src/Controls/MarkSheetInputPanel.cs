@@ -70,7 +70,7 @@ namespace Umashi.Controls
         /// </summary>
         private void Number_CheckedChanged(object sender, EventArgs e)
         {
-            var c = (sender as CheckBox);
+            var c = sender as CheckBox;
             if (!c.Checked)
             {
                 if (SelectionChanged != null) SelectionChanged();

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Rice {
 public static class GraphicsUtil {
   public static Rectangle UnitConvertTo(this Graphics g, Rectangle v, GraphicsUnit fromU, GraphicsUnit toU) {
-    return Rectangle.Round(UnitConvertTo(g, new RectangleF((float)v.X, (float)v.Y, (float)v.Width, (float)v.Height), fromU, toU));
+    return Rectangle.Round(UnitConvertTo(g, new RectangleF(v.X, v.Y, v.Width, v.Height), fromU, toU));
   }
 
   /// <summary>
@@ -18,7 +18,7 @@ public static class GraphicsUtil {
   }
 
   public static Point UnitConvertTo(this Graphics g, Point v, GraphicsUnit fromU, GraphicsUnit toU) {
-    return Point.Round(UnitConvertTo(g, new PointF((float)v.X, (float)v.Y), fromU, toU));
+    return Point.Round(UnitConvertTo(g, new PointF(v.X, v.Y), fromU, toU));
   }
 
   public static PointF UnitConvertTo(this Graphics g, PointF v, GraphicsUnit fromU, GraphicsUnit toU) {
@@ -28,7 +28,7 @@ public static class GraphicsUtil {
   }
 
   public static Size UnitConvertTo(this Graphics g, Size v, GraphicsUnit fromU, GraphicsUnit toU) {
-    return Size.Round(UnitConvertTo(g, new SizeF((float)v.Width, (float)v.Height), fromU, toU));
+    return Size.Round(UnitConvertTo(g, new SizeF(v.Width, v.Height), fromU, toU));
   }
 
   public static SizeF UnitConvertTo(this Graphics g, SizeF v, GraphicsUnit fromU, GraphicsUnit toU) {
