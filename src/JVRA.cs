@@ -118,13 +118,9 @@ namespace Umashi
 			bool retval = false;
 			try
 			{
-				SQLiteCommand cmd;
-				SQLiteDataReader reader;
+				SQLiteCommand cmd = BuildQuerySelect(TargetKey);
 
-				cmd = BuildQuerySelect(TargetKey);
-				reader = cmd.ExecuteReader();
-
-				using (reader)
+				using (SQLiteDataReader reader = cmd.ExecuteReader())
 				{
 					// If several rows match, each one overwrites Raw and the last row read wins.
 					while (reader.Read())
@@ -284,7 +280,7 @@ namespace Umashi
 							InternalHorses.Add(jvse);
 						}
 					}
-					else if (Data.head.DataKubun == "1")
+					else
 					{
 						InternalHorses.Add(jvse);
 					}

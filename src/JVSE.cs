@@ -14,7 +14,7 @@ namespace Umashi {
         protected JVKS InternalJockey = null;
         protected JVUM InternalKetto = null;
 
-        protected List<byte[]> OlderRaceIds = null;
+        protected List<byte[]> OlderRaces = null;
 
         private bool InternalCancelled = false;
 
@@ -44,11 +44,11 @@ namespace Umashi {
         // コンストラクタ
         public JVSE(MainForm _form) : base(_form) {}
         public JVSE(MainForm _form, byte[] _Raw) : base(_form, _Raw) {}
-        public JVSE(MainForm _form, byte[] _Raw, List<byte[]> _OlderRaceIds) : base(_form, _Raw)
+        public JVSE(MainForm _form, byte[] _Raw, List<byte[]> _OlderRaces) : base(_form, _Raw)
         {
             // This copies the list, so later changes to the caller's list do not reach this
             // record.
-            OlderRaceIds = new List<byte[]>(_OlderRaceIds);
+            OlderRaces = new List<byte[]>(_OlderRaces);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Umashi {
         /// Reads the entry for racekey and bloodkey. It returns true only if a row was read. When
         /// several rows match, the last one read wins. Exceptions are logged and give false.
         /// </summary>
-        public bool Load( string racekey, string bloodkey, List<byte[]> _OlderRaceIds=null )
+        public bool Load( string racekey, string bloodkey, List<byte[]> _OlderRaces=null )
         {
             bool loadedSE = false;
             try
@@ -82,9 +82,9 @@ namespace Umashi {
 
                 // Earlier races are looked up only when a row was read and no list was passed in.
                 // The search uses this record's RaceDate, so it must come after UpdateRaw.
-                if( loadedSE && _OlderRaceIds == null )
+                if( loadedSE && _OlderRaces == null )
                 {
-                    OlderRaceIds = new List<byte[]>();
+                    OlderRaces = new List<byte[]>();
                     Query = form.GetDB(JVDB.ConnectionUsage.ReadData).GetCommand("FindOlderSE");
                     Query.Parameters[0].Value = bloodkey;
                     Query.Parameters[1].Value = RaceDate;
@@ -97,13 +97,13 @@ namespace Umashi {
                             // Rows shorter than RawLength are skipped, so every stored entry has
                             // the full record length.
                             if (GetLength == RawLength)
-                                OlderRaceIds.Add(temp);
+                                OlderRaces.Add(temp);
                         }
                     }
                 }
-                else if( _OlderRaceIds != null )
+                else if( _OlderRaces != null )
                 {
-                    OlderRaceIds = new List<byte[]>(_OlderRaceIds);
+                    OlderRaces = new List<byte[]>(_OlderRaces);
                 }
 
 
@@ -162,20 +162,20 @@ namespace Umashi {
         /// <param name="iPast">過去の数え方</param>
         public JVSE LoadPast( int iPast=1 )
         {
-            // iPast counts from 1, and 1 is the nearest earlier race. OlderRaceIds must not be
+            // iPast counts from 1, and 1 is the nearest earlier race. OlderRaces must not be
             // null here; it is null if Load found no row and no list was passed in.
             if (iPast <= 0)
                 return null;
 
-            if( OlderRaceIds.Count <= 0 )
+            if( OlderRaces.Count <= 0 )
                 return null;
-            if( iPast > OlderRaceIds.Count)
+            if( iPast > OlderRaces.Count)
                 return null;
 
             // The returned record gets the races older than itself as its own history. With 4
             // earlier races and iPast=2, it gets index 1 as its record and indices 2 and 3 as its
             // history.
-            return new JVSE(form, OlderRaceIds[iPast - 1], OlderRaceIds.Where<byte[]>((s, i) => i >= iPast).ToList());
+            return new JVSE(form, OlderRaces[iPast - 1], OlderRaces.Where((s, i) => i >= iPast).ToList());
         }
 
         public override string UpdateRawCompareKey( byte[] temp )
@@ -234,7 +234,7 @@ namespace Umashi {
                 string sTan = GetOddsString();
                 // "----" comes from GetOddsString for a zero odds field. "****" is compared as it
                 // arrives from the odds data.
-                if (InternalCancelled==true || sTan == "----" || sTan == "****")
+                if (InternalCancelled || sTan == "----" || sTan == "****")
                 {
                     return true;
                 }
@@ -337,10 +337,10 @@ namespace Umashi {
             {
                 return float.NaN;//発表されていない
             }
-            OddsInfo lofuku = Race.jvo1.GetFukusho(Umaban);
-            if (lofuku == null) return float.NaN;
+            OddsInfo fukusho = Race.jvo1.GetFukusho(Umaban);
+            if (fukusho == null) return float.NaN;
 
-            return lofuku.Odds;
+            return fukusho.Odds;
         }
 
         /// <summary>
@@ -361,10 +361,10 @@ namespace Umashi {
             {
                 return float.NaN;//発表されていない
             }
-            OddsInfo lofuku = Race.jvo1.GetFukusho(Umaban);
-            if (lofuku == null) return float.NaN;
+            OddsInfo fukusho = Race.jvo1.GetFukusho(Umaban);
+            if (fukusho == null) return float.NaN;
 
-            return lofuku.Odds2;
+            return fukusho.Odds2;
         }
 
         /// <summary>
@@ -388,10 +388,10 @@ namespace Umashi {
                     return 0;//発表されていない
                 }
 
-                OddsInfo lofuku = Race.jvo1.GetFukusho(Umaban);
-                if (lofuku == null) return 0;
+                OddsInfo fukusho = Race.jvo1.GetFukusho(Umaban);
+                if (fukusho == null) return 0;
 
-                return lofuku.Ninki;
+                return fukusho.Ninki;
             }
         }
 
@@ -413,15 +413,7 @@ namespace Umashi {
         {
             get
             {
-                int umaban = Util.SafeParse(Data.Umaban, 0);
-                if (umaban <= 0)
-                {
-                    return umaban;
-                }
-                else
-                {
-                    return umaban;
-                }
+                return Util.SafeParse(Data.Umaban, 0);
             }
         }
 
@@ -500,8 +492,7 @@ namespace Umashi {
         public string Chokyoshi
         {
             get {
-                string r = Data.ChokyosiRyakusyo.Trim();
-                return r;
+                return Data.ChokyosiRyakusyo.Trim();
             }
         }
 

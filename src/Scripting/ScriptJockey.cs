@@ -214,15 +214,7 @@ namespace Umashi.Scripting
         /// </summary>
         public void Dispose()
         {
-            
-            if (domain != null)
-            {
-                try { domain = null; }
-                catch (CannotUnloadAppDomainException)
-                {
-                    /* do nothing */
-                }
-            }
+            domain = null;
         }
 
         /// <summary>
