@@ -51,11 +51,11 @@ namespace Umashi {
 
                 float[] scores = Minings.Select(x => x.Score).ToArray();
                 Array.Sort(scores, (x, y) => y.CompareTo(x));
-                foreach (var dm in Minings)
+                foreach (var tm in Minings)
                 {
                     // The rank is 1 for the highest score. Tied scores share the better rank, so
                     // scores 80, 80, 70 give ranks 1, 1, 3.
-                    dm.Order = Array.FindIndex(scores, x => x == dm.Score) + 1;
+                    tm.Order = Array.FindIndex(scores, x => x == tm.Score) + 1;
                 }
 
 

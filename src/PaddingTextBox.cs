@@ -67,26 +67,24 @@ namespace Umashi
 
         Padding GetPadding()
         {
-            var Rect = new Rect();
+            var rect = new Rect();
             // Asks the edit control for its formatting rectangle; margins are its distance from
             // the client edges.
-            SendMessage(Handle, WindowMessages.GetRect, IntPtr.Zero, ref Rect);
-            Size ClientSize = this.ClientSize;
-            return new Padding(Rect.Left, Rect.Top,
-                ClientSize.Width - Rect.Right, ClientSize.Height - Rect.Bottom);
+            SendMessage(Handle, WindowMessages.GetRect, IntPtr.Zero, ref rect);
+            return new Padding(rect.Left, rect.Top,
+                ClientSize.Width - rect.Right, ClientSize.Height - rect.Bottom);
         }
 
         void SetPadding(Padding value)
         {
-            var Rect = new Rect();
-            Rect.Left = value.Left;
-            Rect.Top = value.Top;
-            Size ClientSize = this.ClientSize;
+            var rect = new Rect();
+            rect.Left = value.Left;
+            rect.Top = value.Top;
             // Right and bottom margins become coordinates: with client width 200 and right margin
             // 10, Right is 190.
-            Rect.Right = ClientSize.Width - value.Right;
-            Rect.Bottom = ClientSize.Height - value.Bottom;
-            SendMessage(this.Handle, WindowMessages.SetRect, IntPtr.Zero, ref Rect);
+            rect.Right = ClientSize.Width - value.Right;
+            rect.Bottom = ClientSize.Height - value.Bottom;
+            SendMessage(this.Handle, WindowMessages.SetRect, IntPtr.Zero, ref rect);
         }
 
         protected override void OnResize(EventArgs e)

@@ -109,32 +109,31 @@ namespace Umashi
 		public void SavePicture()
 		{
 			// 印刷用のビットマップを作成
-			Bitmap BMP = new Bitmap(Hashira.Width, Hashira.Height);
+			Bitmap bitmap = new Bitmap(Hashira.Width, Hashira.Height);
 			// The bitmap takes Hashira's on-screen size and is drawn with the graphics' own
 			// identity transform, so the image is unscaled.
-			Graphics g = Graphics.FromImage(BMP);
+			Graphics g = Graphics.FromImage(bitmap);
 			Hashira.DrawUmabashira(g, g.Transform, Hashira.ClientRectangle,
 				false, HashiraRenderType.Display);
 			g.Dispose();
 
 			// 保存ダイアログを出す
-			var ofDialog = new SaveFileDialog();
-			ofDialog.Title = "馬柱の保存";
-			ofDialog.Filter = "Portable Network Graphics 形式 (*.png)|*.png";
-			ofDialog.DefaultExt = "png";
-			ofDialog.CheckFileExists = false;
-			ofDialog.CheckPathExists = true;
-			ofDialog.OverwritePrompt = true;
+			var saveDialog = new SaveFileDialog();
+			saveDialog.Title = "馬柱の保存";
+			saveDialog.Filter = "Portable Network Graphics 形式 (*.png)|*.png";
+			saveDialog.DefaultExt = "png";
+			saveDialog.CheckFileExists = false;
+			saveDialog.CheckPathExists = true;
+			saveDialog.OverwritePrompt = true;
 			// The race key becomes the default file name.
-			ofDialog.FileName = $"{Hashira.Race.Key}.png";
+			saveDialog.FileName = $"{Hashira.Race.Key}.png";
 
-			var result = ofDialog.ShowDialog();
-			if (result == DialogResult.OK)
+			if (saveDialog.ShowDialog() == DialogResult.OK)
 			{
-				BMP.Save(ofDialog.FileName, ImageFormat.Png);
+				bitmap.Save(saveDialog.FileName, ImageFormat.Png);
 			}
-			ofDialog.Dispose();
-			BMP.Dispose();
+			saveDialog.Dispose();
+			bitmap.Dispose();
 		}
 		#endregion
 
@@ -160,7 +159,7 @@ namespace Umashi
 
 			labelTitle.Text = $"{Race.HassoTime.ToString("yyyy年MM月dd日(ddd)")} {Race.Kaiji}回 {Race.CourseName} {Race.Nichiji}日目";
 			labelRaceNo.Text = $"{Race.RaceNo}R";
-			labelRaceName.Text = $"{Race.Data.RaceInfo.Hondai.Trim()}";
+			labelRaceName.Text = Race.Data.RaceInfo.Hondai.Trim();
 			labelRaceInfo.Text = $"{JVData_Misc.GetRaceSyubetsu(Race.Data.JyokenInfo.SyubetuCD)} {Race.GetRaceClassLabel()} {Race.GetRaceGradeLabel()} {JVData_Misc.GetJuryoLabel(Race.Data.JyokenInfo.JyuryoCD)} {JVData_Misc.GetKigoLabel(Race.Data.JyokenInfo.KigoCD)}";
 			labelCourse.Text = $"{JVData_Misc.GetTrackNameLabel(Race.Data.TrackCD)} {Race.Distance}m";
 			try

@@ -37,11 +37,11 @@ namespace Umashi
                 this.buttonShowResult.Visible = (InternalRace.HassoTime <= DateTime.Now);
 
                 // レース名
-                string race_class = InternalRace.GetRaceSexKigoLabel();
+                string sex_kigo = InternalRace.GetRaceSexKigoLabel();
                 // An empty label adds no brackets.
-                if (race_class.Length > 0)
-                    race_class = " (" + race_class + ")";
-                this.labelRaceClass.Text = String.Format("{0}{1}", InternalRace.GetRaceClassLabel(), race_class);
+                if (sex_kigo.Length > 0)
+                    sex_kigo = " (" + sex_kigo + ")";
+                this.labelRaceClass.Text = String.Format("{0}{1}", InternalRace.GetRaceClassLabel(), sex_kigo);
 
                 // レース略称
                 string race_grade = InternalRace.GetRaceGradeLabel();
