@@ -47,23 +47,20 @@ namespace Umashi {
                     Minings.Add(tm);
                 }
             }
+
+            float[] scores = Minings.Select(x => x.Score).ToArray();
+            Array.Sort(scores, (x, y) => y.CompareTo(x));
+            foreach (var tm in Minings)
             {
-
-                float[] scores = Minings.Select(x => x.Score).ToArray();
-                Array.Sort(scores, (x, y) => y.CompareTo(x));
-                foreach (var tm in Minings)
-                {
-                    // The rank is 1 for the highest score. Tied scores share the better rank, so
-                    // scores 80, 80, 70 give ranks 1, 1, 3.
-                    tm.Order = Array.FindIndex(scores, x => x == tm.Score) + 1;
-                }
-
-
-                // Horses are sorted by horse number after ranking, so that Minings[Umaban - 1] is
-                // used as the lookup.
-                Minings.Sort((x, y) => x.Umaban - y.Umaban);
-                return true;
+                // The rank is 1 for the highest score. Tied scores share the better rank, so
+                // scores 80, 80, 70 give ranks 1, 1, 3.
+                tm.Order = Array.FindIndex(scores, x => x == tm.Score) + 1;
             }
+
+            // Horses are sorted by horse number after ranking, so that Minings[Umaban - 1] is
+            // used as the lookup.
+            Minings.Sort((x, y) => x.Umaban - y.Umaban);
+            return true;
         }
 
     }
