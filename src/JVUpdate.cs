@@ -308,16 +308,16 @@ namespace Umashi
         /// 取得開始日時YYYYMMDDhhmmss
         /// データ種別の取得クエリを発行して取得開始日時を取得する
         /// </summary>
-        /// <param name="format"></param>
+        /// <param name="dataspec"></param>
         /// <param name="bFirst"></param>
         /// <returns></returns>
-        private string GetFromTime(string format, ref bool bFirst)
+        private string GetFromTime(string dataspec, ref bool bFirst)
         {
 
             // The defaults apply only when no from-time is stored for this spec. DIFF and BLOD
             // start from a different default than the other specs.
             string FromTime = "20010101000000";
-            if ((format == "DIFF") || (format == "BLOD"))
+            if ((dataspec == "DIFF") || (dataspec == "BLOD"))
             {
                 FromTime = "00000000000000";
             }
@@ -328,7 +328,7 @@ namespace Umashi
             try
             { 
                 SQLiteCommand cmd = jvdb.GetCommand("FindFromTime");
-                cmd.Parameters[0].Value = format;
+                cmd.Parameters[0].Value = dataspec;
                 string data = (String)cmd.ExecuteScalar();
                 if (data != null)
                 { // 発見。これは差分更新。
@@ -348,9 +348,9 @@ namespace Umashi
         /// データベースの取得開始日時を設定する
         /// これを用いて、差分データを取得する
         /// </summary>
-        /// <param name="format"></param>
+        /// <param name="dataspec"></param>
         /// <param name="fromtime"></param>
-        private void SetFromTime(string format, string fromtime)
+        private void SetFromTime(string dataspec, string fromtime)
         {
             try
             {
@@ -358,13 +358,13 @@ namespace Umashi
                 // from-time row. Errors are only logged: the old value stays, and the next run
                 // reads again from it.
                 SQLiteCommand cmd = jvdb.GetCommand("UpdateFromTime");
-                cmd.Parameters[0].Value = format;
+                cmd.Parameters[0].Value = dataspec;
                 cmd.Parameters[1].Value = fromtime;
                 int ret = cmd.ExecuteNonQuery();
                 if (ret == 0)
                 {
                     cmd = jvdb.GetCommand("InsertFromTime");
-                    cmd.Parameters[0].Value = format;
+                    cmd.Parameters[0].Value = dataspec;
                     cmd.Parameters[1].Value = fromtime;
                     ret = cmd.ExecuteNonQuery();
                 }
